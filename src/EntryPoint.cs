@@ -22,50 +22,41 @@ namespace DataExchange.Root
         {
             get
             {
-                IVersionRoot versionRoot;
                 lock (syncObj)
                 {
-                    versionRoot = null;
                     // Reference comparison against Root decides whether this instance owns the
                     // fields or must delegate.
                     if (this == Root)
-                        versionRoot = this.versionRoot;
+                        return versionRoot;
                     else
-                        versionRoot = Root.VersionRoot;
+                        return Root.VersionRoot;
                 }
-                return versionRoot;
             }
         }
         public IVersionManager VersionManager
         {
             get
             {
-                IVersionManager versionManager;
                 lock (syncObj)
                 {
-                    versionManager = null;
                     if (this == Root)
-                        versionManager = this.versionManager;
+                        return versionManager;
                     else
-                        versionManager = Root.VersionManager;
+                        return Root.VersionManager;
                 }
-                return versionManager;
             }
         }
         public IVersionConverterRoot VersionConverterRoot
         {
             get
             {
-                IVersionConverterRoot versionConverterRoot;
                 lock (syncObj)
                 {
-                    versionConverterRoot = null;
                     if (this == Root)
-                        versionConverterRoot = this.versionConverterRoot;
+                        return versionConverterRoot;
                     else
-                        versionConverterRoot = Root.VersionConverterRoot;
+                        return Root.VersionConverterRoot;
                 }
-                return versionConverterRoot;
             }
         }
 
